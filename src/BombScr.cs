@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class BombScr : MonoBehaviour
+{
+	public float killtime;
+	public Transform boom;
+	
+	public BombScr() {}
+	
+	public virtual void Start()
+	{
+		// Fuse: the bomb explodes killtime seconds after spawning.
+		Invoke("Updatee", killtime);
+		return;
+	}
+	
+	public virtual void Updatee()
+	{
+		Instantiate(boom, transform.position, Quaternion.identity);
+		ControlScr control = null;
+		// Decrements the live bomb count on the player controller, so each bomb must be counted
+		// exactly once before this runs.
+		control = (ControlScr)GameObject.Find("3rd Person Controller").GetComponent(typeof(ControlScr));
+		control.bombs = control.bombs - 1;
+		Destroy(gameObject);
+		return;
+	}
+	
+	public virtual void Main() {}
+}

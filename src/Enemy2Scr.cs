@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Enemy2Scr : MonoBehaviour
+{
+	private Rigidbody r;
+	private Transform bt;
+	public float spd;
+	
+	public Enemy2Scr() {}
+	
+	public virtual void Start()
+	{
+		r = rigidbody;
+		bt = (Transform)GameObject.Find("3rd Person Controller").GetComponent(typeof(Transform));
+		return;
+	}
+	
+	public virtual void FixedUpdate()
+	{
+		// Multiplying by deltaTime, which is 0.02 at the default fixed step, scales the speed.
+		// With spd of 100 it moves at 2 units per second toward the player.
+		r.velocity = (bt.position - r.position).normalized * spd * Time.deltaTime;
+		return;
+	}
+	
+	public virtual void Main() {}
+}
