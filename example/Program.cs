@@ -30,7 +30,7 @@ static class Program {
 				} else {
 					int frames = int.Parse(words[0]);
 					string[] keys = words[1..];
-					foreach (string key in keys) Input.GetKey(key);
+					foreach (string key in keys) Input.GetKey(key); // an unknown key name throws here, before any frame runs
 					for (int i = 0; i < frames && going; i++) going = Run(() => Engine.Frame(keys));
 				}
 			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) {
