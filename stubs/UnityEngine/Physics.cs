@@ -144,17 +144,17 @@ namespace UnityEngine
 			foreach (var mine in colliders)
 			{
 				if (mine.gameObject != body.gameObject || mine.isTrigger) continue;
-				Vector3 from = mine.Min(at), fromMax = mine.Max(at);
-				Vector3 sweptMin = from, sweptMax = fromMax;
-				sweptMin[axis] = Math.Min(from[axis], mine.Min(to)[axis]);
+				Vector3 fromMin = mine.Min(at), fromMax = mine.Max(at);
+				Vector3 sweptMin = fromMin, sweptMax = fromMax;
+				sweptMin[axis] = Math.Min(fromMin[axis], mine.Min(to)[axis]);
 				sweptMax[axis] = Math.Max(fromMax[axis], mine.Max(to)[axis]);
 				foreach (var other in colliders)
 				{
 					if (other.gameObject == body.gameObject || other.isTrigger) continue;
 					Vector3 omin = other.Min(other.transform.position), omax = other.Max(other.transform.position);
-					if (Overlap(from, fromMax, omin, omax) || !Overlap(sweptMin, sweptMax, omin, omax)) continue;
-					float room = d > 0 ? omin[axis] - fromMax[axis] : omax[axis] - from[axis];
-					if (Math.Abs(room) < Math.Abs(allowed) || !blocked) { allowed = room; blocked = true; }
+					if (Overlap(fromMin, fromMax, omin, omax) || !Overlap(sweptMin, sweptMax, omin, omax)) continue;
+					float room = d > 0 ? omin[axis] - fromMax[axis] : omax[axis] - fromMin[axis];
+					if (!blocked || Math.Abs(room) < Math.Abs(allowed)) { allowed = room; blocked = true; }
 				}
 			}
 			at[axis] += allowed;
