@@ -111,11 +111,8 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Behaviours(Predicate<MonoBehaviour> which)
 		{
-			var list = new List<MonoBehaviour>();
-			foreach (var o in objects)
-				foreach (var c in o.components)
-					if (c is MonoBehaviour && which((MonoBehaviour)c)) list.Add((MonoBehaviour)c);
-			return list;
+			var all = new List<Object>(Object.FindObjectsOfType(typeof(MonoBehaviour))).ConvertAll(b => (MonoBehaviour)b);
+			return all.FindAll(which);
 		}
 
 		internal static void Send(GameObject o, string message, object arg)

@@ -72,11 +72,7 @@ namespace UnityEngine
 
 		static List<Collider> Colliders()
 		{
-			var list = new List<Collider>();
-			foreach (var o in Engine.objects)
-				foreach (var c in o.components)
-					if (c is Collider) list.Add((Collider)c);
-			return list;
+			return new List<Object>(Object.FindObjectsOfType(typeof(Collider))).ConvertAll(c => (Collider)c);
 		}
 
 		static bool Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
