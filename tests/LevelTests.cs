@@ -7,7 +7,6 @@ public class LevelTests : Play {
 	static Rigidbody Body { get { return Player.GetComponent<Rigidbody>(); } }
 	static string BombText { get { return GameObject.Find("BombText").GetComponent<TextMesh>().text; } }
 	static bool Stopped { get { return Body.constraints == RigidbodyConstraints.FreezeAll; } }
-	static float Sv { get { return GameObject.Find("Music").GetComponent<MusicScr>().sv; } }
 
 	[Fact]
 	public void WalkRunJumpAndTheViewFollows () {

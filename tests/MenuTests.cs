@@ -6,7 +6,6 @@ using Xunit;
 public class MenuTests : Play {
 
 	static AudioSource Music { get { return GameObject.Find("Music").GetComponent<AudioSource>(); } }
-	static float Sv { get { return GameObject.Find("Music").GetComponent<MusicScr>().sv; } }
 
 	void Saved (string expected) {
 		Assert.Equal(expected, string.Join(" ", File.ReadAllLines(prefs)));

@@ -28,6 +28,9 @@ public abstract class Play : IDisposable {
 
 	protected static GameObject Player { get { return GameObject.Find("3rd Person Controller"); } }
 
+	/// <summary>The SFX volume the Music object carries.</summary>
+	protected static float Sv { get { return GameObject.Find("Music").GetComponent<MusicScr>().sv; } }
+
 	protected static void Put (GameObject go, float x, float y) { go.transform.position = new Vector3(x, y, 0); }
 
 	protected static bool Drew (string text) { return Engine.Drawn.Exists(d => d.text == text); }
