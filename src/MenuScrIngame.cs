@@ -18,9 +18,9 @@ private int LTcurPos;
 private AudioSource msc;
 
 public void Start(){
-	// GetFloat returns 0 when the key has never been saved, so both volumes then start at 0.
-	MusicVol = PlayerPrefs.GetFloat("MUSV");
-	SFXVol = PlayerPrefs.GetFloat("SFXV");
+	// A volume that has never been saved keeps its default of 1.
+	MusicVol = PlayerPrefs.GetFloat("MUSV", MusicVol);
+	SFXVol = PlayerPrefs.GetFloat("SFXV", SFXVol);
 	reses = Screen.resolutions;
 	resTotal = reses.Length;
 	

@@ -85,6 +85,18 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
+	public void ALevelWithNoSavedVolumesPlaysAtFullVolume () {
+		GameObject music = new GameObject("Music");
+		music.AddComponent<AudioSource>();
+		music.AddComponent<MusicScr>();
+		Frames(1);
+		Application.LoadLevel(1);
+		Frames(2);
+		Assert.Equal(1f, Music.volume);
+		Assert.Equal(1f, Sv);
+	}
+
+	[Fact]
 	public void MusicLivesOnAcrossLoadsWithTheSfxVolume () {
 		Application.LoadLevel(0);
 		Frames(2);
