@@ -22,7 +22,7 @@ public class BombScr : MonoBehaviour
 		ControlScr control = null;
 		// Decrements the live bomb count on the player controller, so each bomb must be counted
 		// exactly once before this runs.
-		control = (ControlScr)GameObject.Find("3rd Person Controller").GetComponent(typeof(ControlScr));
+		control = GameObject.Find("3rd Person Controller").GetComponent<ControlScr>();
 		control.bombs = control.bombs - 1;
 		Destroy(gameObject);
 		return;

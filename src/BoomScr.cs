@@ -17,7 +17,7 @@ public class BoomScr : MonoBehaviour
 	public virtual void Start()
 	{
 		Invoke("Updatee", killtime);
-		svv = (MusicScr)GameObject.Find("Music").GetComponent(typeof(MusicScr));
+		svv = GameObject.Find("Music").GetComponent<MusicScr>();
 		// The explosion sound takes its volume from the Music object's sv, so a Music object must
 		// exist in the scene.
 		gg = (Transform)Instantiate(snd, transform.position, Quaternion.Euler(270, 0, 0));
@@ -43,7 +43,7 @@ public class BoomScr : MonoBehaviour
 		if (col.gameObject.tag == "Player")
 		{
 			ControlScr control = null;
-			control = (ControlScr)GameObject.Find("3rd Person Controller").GetComponent(typeof(ControlScr));
+			control = GameObject.Find("3rd Person Controller").GetComponent<ControlScr>();
 			control.Dead();
 		}
 		if (col.gameObject.name == "Rock")

@@ -29,24 +29,24 @@ public class ControlScr2 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.anim = (Animation)this.gameObject.GetComponent(typeof(Animation));
+		this.anim = this.gameObject.GetComponent<Animation>();
 		this.anim.Play("walk");
 		this.body = this.rigidbody;
 		this.tr = this.transform;
 		this.camt = Camera.main.transform;
-		this.lt = (Transform)GameObject.Find("lt").GetComponent(typeof(Transform));
+		this.lt = GameObject.Find("lt").GetComponent<Transform>();
 		this.taggold = GameObject.FindGameObjectsWithTag("gold");
 		this.goldTotal = this.taggold.Length;
 		this.gold = 0;
 		// sharedMaterial is edited, so alpha changes reach every renderer using this material, not
 		// a per-object copy. Alpha starts at 1 and Update fades it toward hidequadA, which is 0
 		// until a fade-out is requested.
-		this.hidequad = ((Renderer)GameObject.Find("hideQuad").GetComponent(typeof(Renderer))).sharedMaterial;
+		this.hidequad = GameObject.Find("hideQuad").GetComponent<Renderer>().sharedMaterial;
 		Color quadColor = this.hidequad.color;
 		quadColor.a = 1f;
 		this.hidequad.color = quadColor;
-		this.bombtextt = (Transform)GameObject.Find("BombText").GetComponent(typeof(Transform));
-		this.bombtext = (TextMesh)GameObject.Find("BombText").GetComponent(typeof(TextMesh));
+		this.bombtextt = GameObject.Find("BombText").GetComponent<Transform>();
+		this.bombtext = GameObject.Find("BombText").GetComponent<TextMesh>();
 		Color textColor = this.bombtext.color;
 		textColor.a = 0f;
 		this.bombtext.color = textColor;
@@ -266,7 +266,7 @@ public class ControlScr2 : MonoBehaviour
 		if (col.gameObject.name == "Door" && this.gold == this.goldTotal)
 		{
 			this.hidequadA = 1f;
-			((Renderer)this.gameObject.GetComponentInChildren(typeof(Renderer))).enabled = false;
+			this.gameObject.GetComponentInChildren<Renderer>().enabled = false;
 			this.body.constraints = RigidbodyConstraints.FreezeAll;
 			this.restarting = true;
 			this.Invoke("NewLev", 2f);
@@ -297,7 +297,7 @@ public class ControlScr2 : MonoBehaviour
 			return;
 		}
 		this.hidequadA = 1f;
-		((Renderer)this.gameObject.GetComponentInChildren(typeof(Renderer))).enabled = false;
+		this.gameObject.GetComponentInChildren<Renderer>().enabled = false;
 		this.body.constraints = RigidbodyConstraints.FreezeAll;
 		Object.Instantiate(this.bombdead, this.tr.position, Quaternion.Euler(-90f, 0f, 0f));
 		this.restarting = true;
@@ -322,7 +322,7 @@ public class ControlScr2 : MonoBehaviour
 			return;
 		}
 		this.hidequadA = 1f;
-		((Renderer)this.gameObject.GetComponentInChildren(typeof(Renderer))).enabled = false;
+		this.gameObject.GetComponentInChildren<Renderer>().enabled = false;
 		this.body.constraints = RigidbodyConstraints.FreezeAll;
 		Object.Instantiate(this.bombdead, this.tr.position, Quaternion.Euler(-90f, 0f, 0f));
 		this.restarting = true;

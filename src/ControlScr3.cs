@@ -35,24 +35,24 @@ public class ControlScr3 : MonoBehaviour {
 	Transform gg;
 	
 	public virtual void Start () {
-		a=(Animation)gameObject.GetComponent(typeof(Animation));
+		a=gameObject.GetComponent<Animation>();
 		a.Play("walk");
 		r=rigidbody;
 		t=transform;
 		camt=Camera.main.transform;
-		lt=(Transform)GameObject.Find("lt").GetComponent(typeof(Transform));
+		lt=GameObject.Find("lt").GetComponent<Transform>();
 		taggold=GameObject.FindGameObjectsWithTag("gold");
 		// The coin count is taken once at scene start. The door only opens when gold equals this
 		// count.
 		goldTotal=taggold.Length;
 		gold=0;
-		hidequad=((Renderer)GameObject.Find("hideQuad").GetComponent(typeof(Renderer))).sharedMaterial;
+		hidequad=GameObject.Find("hideQuad").GetComponent<Renderer>().sharedMaterial;
 		// The fade quad starts fully opaque, and Update lerps its alpha toward hidequadA. That
 		// value is 0 by default, so the level fades in, and setting it to 1 fades it out before
 		// the reload.
 		var hc=hidequad.color; hc.a=1; hidequad.color=hc;
-		bombtextt=(Transform)GameObject.Find("BombText").GetComponent(typeof(Transform));
-		bombtext=(TextMesh)GameObject.Find("BombText").GetComponent(typeof(TextMesh));
+		bombtextt=GameObject.Find("BombText").GetComponent<Transform>();
+		bombtext=GameObject.Find("BombText").GetComponent<TextMesh>();
 		var bc=bombtext.color; bc.a=0; bombtext.color=bc;
 		bombtext.text=mybombs.ToString();
 		// LEVCUR holds the highest scene index reached. The menu uses it as the upper limit for
@@ -65,7 +65,7 @@ public class ControlScr3 : MonoBehaviour {
 		Application.targetFrameRate=60;
 		// LTQUAL 0 selects vertex-lit rendering, and any other value selects forward rendering.
 		if (PlayerPrefs.GetInt("LTQUAL")<1) Camera.main.renderingPath=RenderingPath.VertexLit; else Camera.main.renderingPath=RenderingPath.Forward;
-		svv=(MusicScr)GameObject.Find("Music").GetComponent(typeof(MusicScr));
+		svv=GameObject.Find("Music").GetComponent<MusicScr>();
 	}
 	
 	public virtual void FixedUpdate () {
@@ -199,7 +199,7 @@ public class ControlScr3 : MonoBehaviour {
 		// player and loads the next scene index.
 		if (col.gameObject.name=="Door" && gold==goldTotal){
 			hidequadA=1;
-			((Renderer)gameObject.GetComponentInChildren(typeof(Renderer))).enabled=false;
+			gameObject.GetComponentInChildren<Renderer>().enabled=false;
 			r.constraints=RigidbodyConstraints.FreezeAll;
 			restarting=true;
 			Invoke("NewLev",2);
@@ -236,7 +236,7 @@ public class ControlScr3 : MonoBehaviour {
 	public virtual void  Dead (){
 			if (restarting) return;
 			hidequadA=1;
-			((Renderer)gameObject.GetComponentInChildren(typeof(Renderer))).enabled=false;
+			gameObject.GetComponentInChildren<Renderer>().enabled=false;
 			r.constraints=RigidbodyConstraints.FreezeAll;
 			Instantiate(bombdead,t.position,Quaternion.Euler(-90,0,0));
 			gg=(Transform)Instantiate(deadsnd,t.position,Quaternion.Euler(-90,0,0));
@@ -259,7 +259,7 @@ public class ControlScr3 : MonoBehaviour {
 	public virtual void ToRestart () {
 		if (restarting) return;
 		hidequadA=1;
-		((Renderer)gameObject.GetComponentInChildren(typeof(Renderer))).enabled=false;
+		gameObject.GetComponentInChildren<Renderer>().enabled=false;
 		r.constraints=RigidbodyConstraints.FreezeAll;
 		Instantiate(bombdead,t.position,Quaternion.Euler(-90,0,0));
 		restarting=true;

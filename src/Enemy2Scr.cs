@@ -13,7 +13,7 @@ public class Enemy2Scr : MonoBehaviour
 	public virtual void Start()
 	{
 		r = rigidbody;
-		bt = (Transform)GameObject.Find("3rd Person Controller").GetComponent(typeof(Transform));
+		bt = GameObject.Find("3rd Person Controller").GetComponent<Transform>();
 		return;
 	}
 	

@@ -17,7 +17,7 @@ public class Enemy5Scr : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		mant = (Transform)GameObject.Find("3rd Person Controller").GetComponent(typeof(Transform));
+		mant = GameObject.Find("3rd Person Controller").GetComponent<Transform>();
 		t = transform;
 		r = rigidbody;
 		// Integer Range gives a 3 to 6 second delay, and each Fire schedules the next throw.

@@ -63,9 +63,9 @@ public class MenuScr : MonoBehaviour {
 		if (QualitySettings.antiAliasing==4) AAcurPos=2;
 		if (QualitySettings.antiAliasing==8) AAcurPos=3;
 		LTcurPos=PlayerPrefs.GetInt("LTQUAL");
-		msc=(AudioSource)GameObject.Find("Music").GetComponent(typeof(AudioSource));
+		msc=GameObject.Find("Music").GetComponent<AudioSource>();
 		msc.volume=MusicVol;
-		((MusicScr)msc.gameObject.GetComponent(typeof(MusicScr))).sv=SFXVol;
+		msc.gameObject.GetComponent<MusicScr>().sv=SFXVol;
 	}
 	
 	
@@ -171,7 +171,7 @@ public class MenuScr : MonoBehaviour {
 				PlayerPrefs.SetInt("LTQUAL",LTcurPos);
 				PlayerPrefs.Save();
 				Screen.SetResolution (reses[resCurrent].width,reses[resCurrent].height,true);
-				((MusicScr)msc.gameObject.GetComponent(typeof(MusicScr))).sv=SFXVol;
+				msc.gameObject.GetComponent<MusicScr>().sv=SFXVol;
 				opts=0;
 			}
 		}

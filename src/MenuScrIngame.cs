@@ -56,9 +56,9 @@ public void Start(){
 	LTcurPos = PlayerPrefs.GetInt("LTQUAL");
 	
 	// Needs a scene object named "Music" that has both an AudioSource and a MusicScr.
-	msc = GameObject.Find("Music").GetComponent(typeof(AudioSource)) as AudioSource;
+	msc = GameObject.Find("Music").GetComponent<AudioSource>();
 	msc.volume = MusicVol;
-	(msc.gameObject.GetComponent(typeof(MusicScr)) as MusicScr).sv = SFXVol;
+	msc.gameObject.GetComponent<MusicScr>().sv = SFXVol;
 }
 
 private bool show;
@@ -221,7 +221,7 @@ PlayerPrefs.SetInt("VSSAV",QualitySettings.vSyncCount);
 PlayerPrefs.SetInt("LTQUAL",LTcurPos);
 PlayerPrefs.Save();
 
-(msc.gameObject.GetComponent(typeof(MusicScr)) as MusicScr).sv = SFXVol;
+msc.gameObject.GetComponent<MusicScr>().sv = SFXVol;
 Screen.SetResolution(reses[resCurrent].width, reses[resCurrent].height, true);
 
 }

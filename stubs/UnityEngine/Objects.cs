@@ -79,10 +79,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(Type type) { return components.Find(type.IsInstanceOfType); }
+		public T GetComponent<T>() where T : Component { return (T)components.Find(c => c is T); }
 		public T GetComponentInChildren<T>() where T : Component { return GetComponent<T>(); }
-		public Component GetComponentInChildren(Type type) { return GetComponent(type); }
 
 		public static GameObject Find(string name) { return Engine.objects.Find(o => o.name == name); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.FindAll(o => o.tag == tag).ToArray(); }
@@ -99,7 +97,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
 		internal virtual Component CloneTo(GameObject copy) { return (Component)MemberwiseClone(); }
 	}
