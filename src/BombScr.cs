@@ -19,10 +19,9 @@ public class BombScr : MonoBehaviour
 	public virtual void Updatee()
 	{
 		Instantiate(boom, transform.position, Quaternion.identity);
-		ControlScr control = null;
 		// Decrements the live bomb count on the player controller, so each bomb must be counted
 		// exactly once before this runs.
-		control = GameObject.Find("3rd Person Controller").GetComponent<ControlScr>();
+		ControlScr control = GameObject.Find("3rd Person Controller").GetComponent<ControlScr>();
 		control.bombs = control.bombs - 1;
 		Destroy(gameObject);
 		return;

@@ -42,8 +42,7 @@ public class BoomScr : MonoBehaviour
 		}
 		if (col.gameObject.tag == "Player")
 		{
-			ControlScr control = null;
-			control = GameObject.Find("3rd Person Controller").GetComponent<ControlScr>();
+			ControlScr control = GameObject.Find("3rd Person Controller").GetComponent<ControlScr>();
 			control.Dead();
 		}
 		if (col.gameObject.name == "Rock")

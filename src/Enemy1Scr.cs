@@ -27,13 +27,11 @@ public class Enemy1Scr : MonoBehaviour
 	public virtual void Update()
 	{
 		// Moves diagonally at spd units per second on each axis, independent of the frame rate.
-		float newX = t.position.x + spd * dirx * Time.deltaTime;
 		Vector3 pos = t.position;
-		pos.x = newX;
+		pos.x = t.position.x + spd * dirx * Time.deltaTime;
 		t.position = pos;
-		float newY = t.position.y + spd * diry * Time.deltaTime;
 		pos = t.position;
-		pos.y = newY;
+		pos.y = t.position.y + spd * diry * Time.deltaTime;
 		t.position = pos;
 		return;
 	}

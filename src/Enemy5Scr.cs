@@ -38,10 +38,9 @@ public class Enemy5Scr : MonoBehaviour
 			targetYrot = 180;
 			dir = 0;
 		}
-		float yRot = Mathf.Lerp(t.localRotation.eulerAngles.y, targetYrot, Time.deltaTime * 3);
 		Quaternion rot = t.localRotation;
 		Vector3 euler = rot.eulerAngles;
-		euler.y = yRot;
+		euler.y = Mathf.Lerp(t.localRotation.eulerAngles.y, targetYrot, Time.deltaTime * 3);
 		rot.eulerAngles = euler;
 		t.localRotation = rot;
 		return;
@@ -55,18 +54,16 @@ public class Enemy5Scr : MonoBehaviour
 			bombRB = (Rigidbody)Instantiate(bomb, t.position + new Vector3(0.1f, 0, 0), Quaternion.Euler(270, 0, 0));
 			bombRB.velocity = new Vector3(1, 1, 0) * 5;
 			// The spin around z is between 10 and 19 rad/s, set after the velocity is assigned.
-			int spinZ = UnityEngine.Random.Range(10, 20);
 			spin = bombRB.angularVelocity;
-			spin.z = spinZ;
+			spin.z = UnityEngine.Random.Range(10, 20);
 			bombRB.angularVelocity = spin;
 		}
 		else
 		{
 			bombRB = (Rigidbody)Instantiate(bomb, t.position + new Vector3(-0.1f, 0, 0), Quaternion.Euler(270, 0, 0));
 			bombRB.velocity = new Vector3(-1, 1, 0) * 5;
-			int spinZ = UnityEngine.Random.Range(10, 20);
 			spin = bombRB.angularVelocity;
-			spin.z = spinZ;
+			spin.z = UnityEngine.Random.Range(10, 20);
 			bombRB.angularVelocity = spin;
 		}
 		Invoke("Fire", UnityEngine.Random.Range(3, 7));
