@@ -7,13 +7,10 @@ public class BombScr : MonoBehaviour
 	public float killtime;
 	public Transform boom;
 	
-	public BombScr() {}
-	
 	public virtual void Start()
 	{
 		// Fuse: the bomb explodes killtime seconds after spawning.
 		Invoke("Updatee", killtime);
-		return;
 	}
 	
 	public virtual void Updatee()
@@ -24,8 +21,5 @@ public class BombScr : MonoBehaviour
 		ControlScr control = GameObject.Find("3rd Person Controller").GetComponent<ControlScr>();
 		control.bombs = control.bombs - 1;
 		Destroy(gameObject);
-		return;
 	}
-	
-	public virtual void Main() {}
 }

@@ -12,8 +12,6 @@ public class BoomScr : MonoBehaviour
 	private Transform gg;
 	private MusicScr svv;
 	
-	public BoomScr() {}
-	
 	public virtual void Start()
 	{
 		Invoke("Updatee", killtime);
@@ -22,13 +20,11 @@ public class BoomScr : MonoBehaviour
 		// exist in the scene.
 		gg = (Transform)Instantiate(snd, transform.position, Quaternion.Euler(270, 0, 0));
 		gg.audio.volume = svv.sv;
-		return;
 	}
 	
 	public virtual void Updatee()
 	{
 		Destroy(gameObject);
-		return;
 	}
 	
 	public virtual void OnTriggerEnter( Collider col  )
@@ -61,7 +57,6 @@ public class BoomScr : MonoBehaviour
 			gg.audio.volume = svv.sv;
 			Destroy(col.gameObject);
 		}
-		return;
 	}
 	
 	public virtual void Update()
@@ -69,8 +64,5 @@ public class BoomScr : MonoBehaviour
 		// Fades the flash toward zero; at 20 per second it is nearly dark within a few tenths of a
 		// second.
 		light.intensity = Mathf.Lerp(light.intensity, 0, Time.deltaTime * 20);
-		return;
 	}
-	
-	public virtual void Main() {}
 }

@@ -9,19 +9,15 @@ public class CutSceneScr : MonoBehaviour
 	public Texture i3;
 	private int n;
 	
-	public CutSceneScr() {}
-	
 	public virtual void Start()
 	{
 		// Advances one picture every 4 seconds, so the level loads about 12 seconds after start.
 		InvokeRepeating("ChangeImg", 4, 4);
-		return;
 	}
 	
 	public virtual void ChangeImg()
 	{
 		n++;
-		return;
 	}
 	
 	public virtual void OnGUI()
@@ -44,8 +40,5 @@ public class CutSceneScr : MonoBehaviour
 		{
 			Application.LoadLevel(13);
 		}
-		return;
 	}
-	
-	public virtual void Main() {}
 }

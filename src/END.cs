@@ -7,19 +7,15 @@ public class END : MonoBehaviour
 	public GUIStyle gs;
 	private int n;
 	
-	public END() {}
-	
 	public virtual void Start()
 	{
 		// The first line appears after 1 second, then a new line every 3 seconds.
 		InvokeRepeating("NNN", 1, 3);
-		return;
 	}
 	
 	public virtual void NNN()
 	{
 		n++;
-		return;
 	}
 	
 	public virtual void OnGUI()
@@ -62,8 +58,5 @@ public class END : MonoBehaviour
 				Application.Quit();
 			}
 		}
-		return;
 	}
-	
-	public virtual void Main() {}
 }

@@ -6,14 +6,8 @@ public class Enemy1Scr : MonoBehaviour
 {
 	private Transform t;
 	public float spd;
-	private float dirx;
-	private float diry;
-	
-	public Enemy1Scr()
-	{
-		dirx = -1;
-		diry = 1;
-	}
+	private float dirx = -1;
+	private float diry = 1;
 	
 	public virtual void Start()
 	{
@@ -21,7 +15,6 @@ public class Enemy1Scr : MonoBehaviour
 		// Random.Range with ints returns -3 to 2, since the upper bound is exclusive. The spin is
 		// only visual, because Update sets the position directly.
 		rigidbody.angularVelocity = new Vector3(UnityEngine.Random.Range(-3, 3), UnityEngine.Random.Range(-3, 3), UnityEngine.Random.Range(-3, 3));
-		return;
 	}
 	
 	public virtual void Update()
@@ -33,7 +26,6 @@ public class Enemy1Scr : MonoBehaviour
 		pos = t.position;
 		pos.y = t.position.y + spd * diry * Time.deltaTime;
 		t.position = pos;
-		return;
 	}
 	
 	public virtual void OnCollisionEnter( Collision col  )
@@ -62,8 +54,5 @@ public class Enemy1Scr : MonoBehaviour
 			dirx = -1;
 			rigidbody.angularVelocity = new Vector3(UnityEngine.Random.Range(-3, 3), UnityEngine.Random.Range(-3, 3), UnityEngine.Random.Range(-3, 3));
 		}
-		return;
 	}
-	
-	public virtual void Main() {}
 }

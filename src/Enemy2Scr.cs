@@ -8,13 +8,10 @@ public class Enemy2Scr : MonoBehaviour
 	private Transform bt;
 	public float spd;
 	
-	public Enemy2Scr() {}
-	
 	public virtual void Start()
 	{
 		r = rigidbody;
 		bt = GameObject.Find("3rd Person Controller").GetComponent<Transform>();
-		return;
 	}
 	
 	public virtual void FixedUpdate()
@@ -22,8 +19,5 @@ public class Enemy2Scr : MonoBehaviour
 		// Multiplying by deltaTime, which is 0.02 at the default fixed step, scales the speed.
 		// With spd of 100 it moves at 2 units per second toward the player.
 		r.velocity = (bt.position - r.position).normalized * spd * Time.deltaTime;
-		return;
 	}
-	
-	public virtual void Main() {}
 }

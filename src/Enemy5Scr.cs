@@ -13,8 +13,6 @@ public class Enemy5Scr : MonoBehaviour
 	private Rigidbody r;
 	private bool nowjump;
 	
-	public Enemy5Scr() {}
-	
 	public virtual void Start()
 	{
 		mant = GameObject.Find("3rd Person Controller").GetComponent<Transform>();
@@ -22,7 +20,6 @@ public class Enemy5Scr : MonoBehaviour
 		r = rigidbody;
 		// Integer Range gives a 3 to 6 second delay, and each Fire schedules the next throw.
 		Invoke("Fire", UnityEngine.Random.Range(3, 7));
-		return;
 	}
 	
 	public virtual void Update()
@@ -43,7 +40,6 @@ public class Enemy5Scr : MonoBehaviour
 		euler.y = Mathf.Lerp(t.localRotation.eulerAngles.y, targetYrot, Time.deltaTime * 3);
 		rot.eulerAngles = euler;
 		t.localRotation = rot;
-		return;
 	}
 	
 	public virtual void Fire()
@@ -67,7 +63,6 @@ public class Enemy5Scr : MonoBehaviour
 			bombRB.angularVelocity = spin;
 		}
 		Invoke("Fire", UnityEngine.Random.Range(3, 7));
-		return;
 	}
 	
 	public virtual void OnTriggerStay( Collider col  )
@@ -118,8 +113,5 @@ public class Enemy5Scr : MonoBehaviour
 				}
 			}
 		}
-		return;
 	}
-	
-	public virtual void Main() {}
 }
