@@ -73,13 +73,13 @@ public class Enemy5Scr : MonoBehaviour
 			// The enemy reacts only to a nearly still bomb, with horizontal speed under 1, while
 			// grounded within 0.55 below. It jumps away from the bomb and reverses if a wall is
 			// within 0.55 on that side.
-			if (!(col.rigidbody.velocity.x >= 1))
+			if (col.rigidbody.velocity.x < 1)
 			{
-				if (!(col.rigidbody.velocity.x <= -1))
+				if (col.rigidbody.velocity.x > -1)
 				{
 					if (Physics.Raycast(t.position, -Vector3.up, 0.55f))
 					{
-						if (!(col.transform.position.x >= t.position.x))
+						if (col.transform.position.x < t.position.x)
 						{
 							vel = r.velocity;
 							vel.y = 5;
