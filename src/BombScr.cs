@@ -10,10 +10,10 @@ public class BombScr : MonoBehaviour
 	public virtual void Start()
 	{
 		// Fuse: the bomb explodes killtime seconds after spawning.
-		Invoke("Updatee", killtime);
+		Invoke("Expire", killtime);
 	}
 	
-	public virtual void Updatee()
+	public virtual void Expire()
 	{
 		Instantiate(boom, transform.position, Quaternion.identity);
 		// Decrements the live bomb count on the player controller, so each bomb must be counted

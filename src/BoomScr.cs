@@ -14,7 +14,7 @@ public class BoomScr : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		Invoke("Updatee", killtime);
+		Invoke("Expire", killtime);
 		svv = GameObject.Find("Music").GetComponent<MusicScr>();
 		// The explosion sound takes its volume from the Music object's sv, so a Music object must
 		// exist in the scene.
@@ -22,7 +22,7 @@ public class BoomScr : MonoBehaviour
 		gg.audio.volume = svv.sv;
 	}
 	
-	public virtual void Updatee()
+	public virtual void Expire()
 	{
 		Destroy(gameObject);
 	}

@@ -158,7 +158,7 @@ public class ControlScr : MonoBehaviour {
 				pause = true;
 				
 				// Cancels the held-Escape quit timer so opening the pause menu never also quits.
-				CancelInvoke("ToRestart1");
+				CancelInvoke("ToQuit");
 				
 				Color pauseColor = hidequad.color;
 				pauseColor.a = 0.6f;
@@ -174,7 +174,7 @@ public class ControlScr : MonoBehaviour {
 			else
 			{
 				pause = false;
-				CancelInvoke("ToRestart1");
+				CancelInvoke("ToQuit");
 				
 				menu.Menu(false);
 				Time.timeScale = 1;
@@ -354,12 +354,12 @@ public class ControlScr : MonoBehaviour {
 		// pause.
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{	
-			CancelInvoke("ToRestart1");
-			Invoke("ToRestart1", 1);
+			CancelInvoke("ToQuit");
+			Invoke("ToQuit", 1);
 		}
 			
 		if (Input.GetKeyUp(KeyCode.Escape))
-			CancelInvoke("ToRestart1");
+			CancelInvoke("ToQuit");
 		
 		
 		}	
@@ -486,7 +486,7 @@ public class ControlScr : MonoBehaviour {
 		Invoke("Restart", 2);
 	}
 	
-	public void ToRestart1 ()
+	public void ToQuit ()
 	{
 		Application.Quit();
 	}

@@ -178,8 +178,8 @@ public class ControlScr3 : MonoBehaviour {
 		}
 		if (Input.GetKeyUp("r")) CancelInvoke("ToRestart");
 		
-		if (Input.GetKeyDown("escape")) {CancelInvoke("ToRestart1"); Invoke("ToRestart1",1);}
-		if (Input.GetKeyUp("escape")) CancelInvoke("ToRestart1");
+		if (Input.GetKeyDown("escape")) {CancelInvoke("ToQuit"); Invoke("ToQuit",1);}
+		if (Input.GetKeyUp("escape")) CancelInvoke("ToQuit");
 		
 	}
 	
@@ -266,7 +266,7 @@ public class ControlScr3 : MonoBehaviour {
 		Invoke("Restart",2);
 	}
 	
-	public virtual void ToRestart1 () {
+	public virtual void ToQuit () {
 		Application.Quit();
 	}
 }

@@ -9,10 +9,10 @@ public class DestScr : MonoBehaviour
 	public virtual void Start()
 	{
 		// Removes debris or effects after killtime seconds.
-		Invoke("Updatee", killtime);
+		Invoke("Expire", killtime);
 	}
 	
-	public virtual void Updatee()
+	public virtual void Expire()
 	{
 		Destroy(gameObject);
 	}

@@ -10,10 +10,10 @@ public class END : MonoBehaviour
 	public virtual void Start()
 	{
 		// The first line appears after 1 second, then a new line every 3 seconds.
-		InvokeRepeating("NNN", 1, 3);
+		InvokeRepeating("NextLine", 1, 3);
 	}
 	
-	public virtual void NNN()
+	public virtual void NextLine()
 	{
 		n++;
 	}
