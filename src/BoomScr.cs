@@ -9,17 +9,17 @@ public class BoomScr : MonoBehaviour
 	public Transform blood;
 	public Transform snd;
 	public Transform deadsnd;
-	private Transform gg;
-	private MusicScr svv;
+	private Transform sound;
+	private MusicScr music;
 	
 	public virtual void Start()
 	{
 		Invoke("Expire", killtime);
-		svv = GameObject.Find("Music").GetComponent<MusicScr>();
+		music = GameObject.Find("Music").GetComponent<MusicScr>();
 		// The explosion sound takes its volume from the Music object's sv, so a Music object must
 		// exist in the scene.
-		gg = (Transform)Instantiate(snd, transform.position, Quaternion.Euler(270, 0, 0));
-		gg.audio.volume = svv.sv;
+		sound = (Transform)Instantiate(snd, transform.position, Quaternion.Euler(270, 0, 0));
+		sound.audio.volume = music.sv;
 	}
 	
 	public virtual void Expire()
@@ -44,8 +44,8 @@ public class BoomScr : MonoBehaviour
 		if (col.gameObject.name == "Rock")
 		{
 			Instantiate(blood, col.transform.position, Quaternion.Euler(270, 0, 0));
-			gg = (Transform)Instantiate(deadsnd, col.transform.position, Quaternion.Euler(-90, 0, 0));
-			gg.audio.volume = svv.sv;
+			sound = (Transform)Instantiate(deadsnd, col.transform.position, Quaternion.Euler(-90, 0, 0));
+			sound.audio.volume = music.sv;
 			Destroy(col.gameObject);
 		}
 		// The non-trigger check skips the enemy's bomb-sensing trigger collider, so only its body
@@ -53,8 +53,8 @@ public class BoomScr : MonoBehaviour
 		if (col.gameObject.name == "Enemy5" && !col.isTrigger)
 		{
 			Instantiate(blood, col.transform.position, Quaternion.Euler(270, 0, 0));
-			gg = (Transform)Instantiate(deadsnd, col.transform.position, Quaternion.Euler(-90, 0, 0));
-			gg.audio.volume = svv.sv;
+			sound = (Transform)Instantiate(deadsnd, col.transform.position, Quaternion.Euler(-90, 0, 0));
+			sound.audio.volume = music.sv;
 			Destroy(col.gameObject);
 		}
 	}

@@ -53,8 +53,8 @@ public class ControlScr : MonoBehaviour {
 	
 	public Transform coinsnd;
 	public Transform deadsnd;
-	private MusicScr svv;
-	private Transform gg;
+	private MusicScr music;
+	private Transform sound;
 	
 	private bool pause;
 	private MenuScrIngame menu;
@@ -106,7 +106,7 @@ public class ControlScr : MonoBehaviour {
 		else
 			Camera.main.renderingPath = RenderingPath.Forward;
 		
-		svv = GameObject.Find("Music").GetComponent<MusicScr>();
+		music = GameObject.Find("Music").GetComponent<MusicScr>();
 		menu = GameObject.Find("Menu").GetComponent<MenuScrIngame>();
 	}
 	
@@ -375,8 +375,8 @@ public class ControlScr : MonoBehaviour {
 			gold++;
 			Instantiate(getgold, col.transform.position + new Vector3(0, 0.3f, 0), Quaternion.Euler(270, 0, 0));
 			
-			gg = (Transform)Instantiate(coinsnd, t.position, Quaternion.Euler(270, 0, 0));
-			gg.audio.volume = svv.sv;
+			sound = (Transform)Instantiate(coinsnd, t.position, Quaternion.Euler(270, 0, 0));
+			sound.audio.volume = music.sv;
 			
 			Destroy(col.gameObject);
 		}
@@ -421,8 +421,8 @@ public class ControlScr : MonoBehaviour {
 				
 				Instantiate(bombdead, t.position, Quaternion.Euler(-90, 0, 0));
 				
-				gg = (Transform)Instantiate(deadsnd, t.position, Quaternion.Euler(-90, 0, 0));
-				gg.audio.volume = svv.sv;
+				sound = (Transform)Instantiate(deadsnd, t.position, Quaternion.Euler(-90, 0, 0));
+				sound.audio.volume = music.sv;
 				
 				restarting = true;
 				Invoke("Restart", 2);
@@ -452,8 +452,8 @@ public class ControlScr : MonoBehaviour {
 		
 		Instantiate(bombdead, t.position, Quaternion.Euler(-90, 0, 0));
 		
-		gg = (Transform)Instantiate(deadsnd, t.position, Quaternion.Euler(-90, 0, 0));
-		gg.audio.volume = svv.sv;
+		sound = (Transform)Instantiate(deadsnd, t.position, Quaternion.Euler(-90, 0, 0));
+		sound.audio.volume = music.sv;
 		
 		restarting = true;
 		Invoke("Restart", 2);

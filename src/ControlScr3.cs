@@ -31,8 +31,8 @@ public class ControlScr3 : MonoBehaviour {
 	public Transform boom;
 	public Transform coinsnd;
 	public Transform deadsnd;
-	MusicScr svv;
-	Transform gg;
+	MusicScr music;
+	Transform sound;
 	
 	public virtual void Start () {
 		a=gameObject.GetComponent<Animation>();
@@ -65,7 +65,7 @@ public class ControlScr3 : MonoBehaviour {
 		Application.targetFrameRate=60;
 		// LTQUAL 0 selects vertex-lit rendering, and any other value selects forward rendering.
 		if (PlayerPrefs.GetInt("LTQUAL")<1) Camera.main.renderingPath=RenderingPath.VertexLit; else Camera.main.renderingPath=RenderingPath.Forward;
-		svv=GameObject.Find("Music").GetComponent<MusicScr>();
+		music=GameObject.Find("Music").GetComponent<MusicScr>();
 	}
 	
 	public virtual void FixedUpdate () {
@@ -190,8 +190,8 @@ public class ControlScr3 : MonoBehaviour {
 		if (col.gameObject.tag=="gold"){
 			gold++;
 			Instantiate(getgold,col.transform.position+new Vector3(0,0.3f,0),Quaternion.Euler(270,0,0));
-			gg=(Transform)Instantiate(coinsnd,t.position,Quaternion.Euler(270,0,0));
-			gg.audio.volume=svv.sv;
+			sound=(Transform)Instantiate(coinsnd,t.position,Quaternion.Euler(270,0,0));
+			sound.audio.volume=music.sv;
 			Destroy(col.gameObject);
 		}
 		
@@ -219,8 +219,8 @@ public class ControlScr3 : MonoBehaviour {
 			hidequadA=1;
 			r.constraints=RigidbodyConstraints.FreezeAll;
 			Instantiate(bombdead,t.position,Quaternion.Euler(-90,0,0));
-			gg=(Transform)Instantiate(deadsnd,t.position,Quaternion.Euler(-90,0,0));
-			gg.audio.volume=svv.sv;
+			sound=(Transform)Instantiate(deadsnd,t.position,Quaternion.Euler(-90,0,0));
+			sound.audio.volume=music.sv;
 			restarting=true;
 			Invoke("Restart",2);
 		}
@@ -239,8 +239,8 @@ public class ControlScr3 : MonoBehaviour {
 			gameObject.GetComponentInChildren<Renderer>().enabled=false;
 			r.constraints=RigidbodyConstraints.FreezeAll;
 			Instantiate(bombdead,t.position,Quaternion.Euler(-90,0,0));
-			gg=(Transform)Instantiate(deadsnd,t.position,Quaternion.Euler(-90,0,0));
-			gg.audio.volume=svv.sv;
+			sound=(Transform)Instantiate(deadsnd,t.position,Quaternion.Euler(-90,0,0));
+			sound.audio.volume=music.sv;
 			restarting=true;
 			Invoke("Restart",2);
 	}

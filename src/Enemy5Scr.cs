@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class Enemy5Scr : MonoBehaviour
 {
-	private Transform mant;
+	private Transform player;
 	private Transform t;
 	private float targetYrot;
 	private int dir;
@@ -15,7 +15,7 @@ public class Enemy5Scr : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		mant = GameObject.Find("3rd Person Controller").GetComponent<Transform>();
+		player = GameObject.Find("3rd Person Controller").GetComponent<Transform>();
 		t = transform;
 		r = rigidbody;
 		// Integer Range gives a 3 to 6 second delay, and each Fire schedules the next throw.
@@ -25,12 +25,12 @@ public class Enemy5Scr : MonoBehaviour
 	public virtual void Update()
 	{
 		// When the x positions are equal, the previous facing and throw direction are kept.
-		if (t.position.x < mant.position.x)
+		if (t.position.x < player.position.x)
 		{
 			targetYrot = 2;
 			dir = 1;
 		}
-		if (t.position.x > mant.position.x)
+		if (t.position.x > player.position.x)
 		{
 			targetYrot = 180;
 			dir = 0;
